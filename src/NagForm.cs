@@ -20,7 +20,7 @@ public class NagForm : Form
 
   public NagForm()
   {
-	Log.Write(string.Format(LogMessages.NagFormCreating));
+	LogFile.Write(string.Format(LogMessages.NagFormCreating));
 	this.InitializeComponent();
 	if (Branding.Resources != null)
 	{
@@ -71,7 +71,7 @@ public class NagForm : Form
 	}
 	// Closing the window any other way reports Cancel.
 	this.DialogResult = DialogResult.Cancel;
-	Log.Write(string.Format(LogMessages.NagFormCreated));
+	LogFile.Write(string.Format(LogMessages.NagFormCreated));
   }
 
   private void btnContinue_Click(object sender, EventArgs e)
@@ -82,7 +82,7 @@ public class NagForm : Form
 
   private void btnOrder_Click(object sender, EventArgs e)
   {
-	OrderPage.Open((Form) this);
+	Helpers.BuyOnline((Form) this);
   }
 
   private void btnUnlock_Click(object sender, EventArgs e)

@@ -30,9 +30,9 @@ static class Program
 
         // get directory and change current directory because of some rare CreateProcess() failures
         string exeDirectory = System.Reflection.Assembly.GetExecutingAssembly().Location;
-        // Keeps everything before the last backslash, so the exe's directory; a path without one
-        // would make LastIndexOf return -1 and Substring throw.
-        exeDirectory = exeDirectory.Substring(0, exeDirectory.LastIndexOf("\\"));
+        // Keeps everything before the last directory separator ("\\" on Windows, "/" under Mono),
+        // so the exe's directory.
+        exeDirectory = exeDirectory.Substring(0, exeDirectory.LastIndexOf(Path.DirectorySeparatorChar));
         // Read before SetCurrentDirectory below, otherwise the launch directory is lost and the
         // log would show the exe directory instead.
         Program.initialDirectory = Directory.GetCurrentDirectory();
@@ -131,7 +131,7 @@ static class Program
             {
                 // Called only on the unlocked-check failing, before the welcome form opens.
                 MyRegistry.MakeSedling();
-                aWelcome welcome = new aWelcome();
+                NagForm welcome = new NagForm();
                 Application.Run(welcome);
                 // The product counts as unlocked for this run only when the welcome form closed
                 // with OK.

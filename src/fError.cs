@@ -1,0 +1,9 @@
+using System;
+using System.Windows.Forms;
+
+public class fError : Form
+{
+    public fError(Exception exception)
+    {
+    }
+}
