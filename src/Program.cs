@@ -140,9 +140,6 @@ static class Program
 
             if (isLicensed)
             {
-                // This second registration adds the same handler again, so an exception in the
-                // main window fires it twice.
-                Application.ThreadException += new ThreadExceptionEventHandler(Program.OnThreadException);
                 Application.Run(new fMain());
             }
             

@@ -42,3 +42,28 @@ public class HelpersTests
         Assert.Null(combo.SelectedItem);
     }
 }
+
+public class ReportTests
+{
+    [Fact]
+    public void ReportCarriesTheExceptionAndTheLogOnlyWhenAsked()
+    {
+        LogFile.Write("a line for the report");
+        string withLog = Helpers.GenerateReport("user@example.com", "what I did", true, "System.IO.IOException: boom");
+        Assert.Contains("Email: user@example.com", withLog);
+        Assert.Contains("what I did", withLog);
+        Assert.Contains("System.IO.IOException: boom", withLog);
+        Assert.Contains("a line for the report", withLog);
+
+        string withoutLog = Helpers.GenerateReport("user@example.com", "what I did", false);
+        Assert.Contains("Log not included", withoutLog);
+        Assert.DoesNotContain("a line for the report", withoutLog);
+        Assert.DoesNotContain("Exception:", withoutLog);
+    }
+
+    [Fact]
+    public void SplitStringsCutsLongTextIntoPieces()
+    {
+        Assert.Equal(new[] { "abc", "def", "g" }, Helpers.SplitStrings("abcdefg", 3));
+    }
+}
