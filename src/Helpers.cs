@@ -74,8 +74,7 @@ static class Helpers
         for (int n = 1; n <= 999; n++)
         {
             // generate new temporary filename
-            newFilename = Path.GetDirectoryName(filename) + Path.DirectorySeparatorChar
-                        + Path.GetFileNameWithoutExtension(filename);
+            newFilename = Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename));
             // For a name like ".mp3" with no base part the result is "(1).mp3" rather than "
             // (1).mp3".
             if (Path.GetFileNameWithoutExtension(filename) != "")
@@ -277,15 +276,17 @@ static class Helpers
             // ContentLength must equal the byte count written, or the request fails.
             request.ContentLength = data.Length;
             
-            Stream stream = request.GetRequestStream();
-            stream.Write(data, 0, data.Length);
-            stream.Close();
+            using (Stream stream = request.GetRequestStream())
+                stream.Write(data, 0, data.Length);
             
-            WebResponse response = request.GetResponse();
-            Stream responseStream = response.GetResponseStream();
-            StreamReader responseReader = new StreamReader(responseStream);
+            string responseFromServer;
+            using (WebResponse response = request.GetResponse())
+            {
+                Stream responseStream = response.GetResponseStream();
+                StreamReader responseReader = new StreamReader(responseStream);
     
-            string responseFromServer = responseReader.ReadToEnd();
+                responseFromServer = responseReader.ReadToEnd();
+            }
             
             // Only the exact body "OK" counts as success; any other response shows a failure and
             // returns false.
