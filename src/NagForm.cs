@@ -29,14 +29,14 @@ public class NagForm : Form
 		this.Icon = icon;
 	  icon = (Icon) Branding.Resources.GetObject("main_icon_48");
 	  if (icon != null)
-		this.pbxIcon.Image = (Image) icon.ToBitmap();
+		this.pbxIcon.Image = icon.ToBitmap();
 	  Bitmap bitmap = (Bitmap) Branding.Resources.GetObject("nag_form");
 	  if (bitmap != null)
 	  {
 		this.pbxIcon.Visible = false;
 		lblProgramName.Visible = false;
 		lblVersion.Visible = false;
-		pnlHeader.BackgroundImage = (Image) bitmap;
+		pnlHeader.BackgroundImage = bitmap;
 		// The header grows to the branding image's height and everything below it moves down by
 		// the same amount, e.g. a 100 px image on the 72 px header gives 28. Bottom-anchored
 		// controls follow the new form height on their own, so only the two top-anchored labels
@@ -82,15 +82,14 @@ public class NagForm : Form
 
   private void btnOrder_Click(object sender, EventArgs e)
   {
-	Helpers.BuyOnline((Form) this);
+	Helpers.BuyOnline(this);
   }
 
   private void btnUnlock_Click(object sender, EventArgs e)
   {
 	UnlockForm unlockForm = new UnlockForm();
-	DialogResult dialogResult = unlockForm.ShowDialog((IWin32Window) this);
 	// A cancelled unlock leaves the reminder open.
-	if (dialogResult != DialogResult.OK)
+	if (unlockForm.ShowDialog(this) != DialogResult.OK)
 	  return;
 	this.DialogResult = DialogResult.OK;
 	this.Close();
@@ -132,9 +131,9 @@ public class NagForm : Form
 	this.pnlHeader.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 	this.pnlHeader.BackColor = Color.White;
 	this.pnlHeader.BorderStyle = BorderStyle.FixedSingle;
-	this.pnlHeader.Controls.Add((Control) this.lblVersion);
-	this.pnlHeader.Controls.Add((Control) this.lblProgramName);
-	this.pnlHeader.Controls.Add((Control) this.pbxIcon);
+	this.pnlHeader.Controls.Add(this.lblVersion);
+	this.pnlHeader.Controls.Add(this.lblProgramName);
+	this.pnlHeader.Controls.Add(this.pbxIcon);
 	this.pnlHeader.ForeColor = SystemColors.ControlText;
 	this.pnlHeader.Location = new Point(-1, -1);
 	this.pnlHeader.Name = "pnlHeader";
@@ -212,14 +211,14 @@ public class NagForm : Form
 	this.AutoScaleDimensions = new SizeF(6f, 13f);
 	this.AutoScaleMode = AutoScaleMode.Font;
 	this.ClientSize = new Size(529, 225);
-	this.Controls.Add((Control) this.btnContinue);
-	this.Controls.Add((Control) this.btnUnlock);
-	this.Controls.Add((Control) this.btnOrder);
-	this.Controls.Add((Control) this.lblDaysLeft);
-	this.Controls.Add((Control) this.pbxSeparator1);
-	this.Controls.Add((Control) this.lblText);
-	this.Controls.Add((Control) this.pnlHeader);
-	this.Controls.Add((Control) this.lblNotice);
+	this.Controls.Add(this.btnContinue);
+	this.Controls.Add(this.btnUnlock);
+	this.Controls.Add(this.btnOrder);
+	this.Controls.Add(this.lblDaysLeft);
+	this.Controls.Add(this.pbxSeparator1);
+	this.Controls.Add(this.lblText);
+	this.Controls.Add(this.pnlHeader);
+	this.Controls.Add(this.lblNotice);
 	this.FormBorderStyle = FormBorderStyle.FixedSingle;
 	this.Icon = (Icon) componentResourceManager.GetObject("$this.Icon");
 	this.MaximizeBox = false;

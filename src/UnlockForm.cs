@@ -71,12 +71,12 @@ public class UnlockForm : Form
         this.AcceptButton = this.btnUnlock;
         this.CancelButton = this.btnCancel;
         this.ClientSize = new Size(402, 107);
-        this.Controls.Add((Control) this.lblName);
-        this.Controls.Add((Control) this.txtName);
-        this.Controls.Add((Control) this.lblKey);
-        this.Controls.Add((Control) this.txtKey);
-        this.Controls.Add((Control) this.btnUnlock);
-        this.Controls.Add((Control) this.btnCancel);
+        this.Controls.Add(this.lblName);
+        this.Controls.Add(this.txtName);
+        this.Controls.Add(this.lblKey);
+        this.Controls.Add(this.txtKey);
+        this.Controls.Add(this.btnUnlock);
+        this.Controls.Add(this.btnCancel);
         this.FormBorderStyle = FormBorderStyle.FixedDialog;
         this.MaximizeBox = false;
         this.MinimizeBox = false;
