@@ -192,12 +192,12 @@ static class Helpers
     {
         try
         {
-            Process.Start("mailto:support@alvatro.example");
+            Process.Start("mailto:" + Constants.supportEmailAdress);
         }
         catch (Exception)
         {
             MessageBox.Show(window,
-                "E-mail client could not be opened. Please open your e-mail client and use this adress: support@alvatro.example",
+                "E-mail client could not be opened. Please open your e-mail client and use this adress: " + Constants.supportEmailAdress,
                 Constants.productName, MessageBoxButtons.OK, MessageBoxIcon.Stop
             );
         }

@@ -48,8 +48,8 @@ public class NagForm : Form
 		lblText.Top += heightIncrease;
 	  }
 	}
-	lblProgramName.Text = "MP3 Speed Changer";
-	lblVersion.Text = "3.01";
+	lblProgramName.Text = Constants.productName;
+	lblVersion.Text = Constants.releaseVersion;
 	int daysLeft = Trial.GetDaysLeft();
 	// Zero days left still counts as trial; only a negative count means expired.
 	if (0 <= daysLeft)

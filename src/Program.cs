@@ -89,8 +89,8 @@ static class Program
                 LogFile.Write(String.Format("Some files are missing."));
                 MessageBox.Show(
                     "Some files necessary for running this application are missing.\n"
-                    + "Please download application again from http://www.alvatro.example",
-                    "MP3 Speed Changer" , MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    + "Please download application again from " + Constants.websiteAddress,
+                    Constants.productName, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 return;
             }
     

@@ -82,7 +82,7 @@ public class UnlockForm : Form
         this.MinimizeBox = false;
         this.Name = "UnlockForm";
         this.StartPosition = FormStartPosition.CenterParent;
-        this.Text = "Unlock MP3 Speed Changer";
+        this.Text = "Unlock " + Constants.productName;
         this.ResumeLayout(false);
         this.PerformLayout();
     }
